@@ -1,0 +1,83 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class SmellyDog : MonoBehaviour {
+
+	private ElvoniaTools elvoniaTools;
+	private static Dictionary<string, int> bq;
+	
+	public float scrollSpeed = 4.0f;
+	
+	void Start () {
+		elvoniaTools = FindObjectOfType(typeof(ElvoniaTools)) as ElvoniaTools;
+		Invoke ("ShowTitle", 3.0f);
+	}
+	
+	void Update () {
+	}
+
+	//BUTTONS
+
+	void ButtonClicked(string thisButton) {
+
+		switch (thisButton) {
+			
+			//Menu Buttons
+			case "Splash":
+				gameObject.BroadcastMessage("ShowMenuFade", thisButton, SendMessageOptions.DontRequireReceiver);
+				Invoke ("ShowTitle", 3.0f);
+				break;
+				
+			case "Title":
+				ShowTitle();
+				break;
+				
+			case "Start":
+				gameObject.BroadcastMessage("ShowMenuFade", "Start", SendMessageOptions.DontRequireReceiver);
+				break;
+
+			case "Restart":
+				gameObject.BroadcastMessage("ShowMenuFade", "Start", SendMessageOptions.DontRequireReceiver);
+				// The reset waits 1 second, presumably for the menu fade, before the pool is
+				// cleared.
+				Invoke("ResetGame", 1.0f);
+				break;
+				
+			case "Tap":
+				StartGame();
+				break;
+
+		}
+	}
+	
+	void ShowTitle() {
+		CancelInvoke("ShowTitle");
+		gameObject.BroadcastMessage("ShowMenuFade", "Title", SendMessageOptions.DontRequireReceiver);
+	}
+	
+	void MoreGames() {
+		elvoniaTools.MoreGames();
+	}
+	
+	void ResetGame() {
+		elvoniaTools.state = "title";
+		gameObject.BroadcastMessage("ElvoniaReset", SendMessageOptions.DontRequireReceiver);
+	}
+	
+	void StartGame() {
+		
+		// Guards against double starts; the state string is the only gate.
+		if (elvoniaTools.state == "playing") return;
+		
+		elvoniaTools.state = "playing";
+		gameObject.BroadcastMessage("ShowMenu", "Game", SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("SetScrollSpeed", scrollSpeed, SendMessageOptions.DontRequireReceiver);
+	}
+	
+	void GameOver() {
+		// Only a running game can end, so repeated GameOver messages show the menu once.
+		if (elvoniaTools.state != "playing") return;
+		elvoniaTools.state = "gameOver";
+		gameObject.BroadcastMessage("ShowMenu", "GameOver", SendMessageOptions.DontRequireReceiver);
+	}
+}

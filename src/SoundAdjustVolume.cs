@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class SoundAdjustVolume : MonoBehaviour {
+	
+	private AudioSource myAudio; 
+	private ElvoniaTools elvoniaTools;
+	
+	void Start () {
+		// OnEnable runs before Start, so the first enable finds no references and leaves the
+		// volume untouched.
+		elvoniaTools = FindObjectOfType(typeof(ElvoniaTools)) as ElvoniaTools;
+		myAudio = GetComponent<AudioSource>();
+	}
+	
+	void OnEnable() {
+		if (!elvoniaTools || !myAudio) return;
+		myAudio.volume = elvoniaTools.musicVolume;
+	}
+
+	void RefreshDisplay() {
+		OnEnable();
+	}
+}
