@@ -26,6 +26,7 @@ public class Cyberpunk : MonoBehaviour {
 		
 		origScrollSpeed = scrollSpeed;
 		gameObject.BroadcastMessage("SetScrollSpeed", scrollSpeed, SendMessageOptions.DontRequireReceiver);
+		InvokeRepeating("UpdateScrollSpeed", 1f, 1f);
 		
 		elvoniaTools.OrientationInit(false, true);
 	}

@@ -795,7 +795,7 @@ public class ElvoniaTools : MonoBehaviour
 	/// <summary>
 	/// The score never drops below 0. Negative amounts play no sound.
 	/// </summary>
-	public void AddScore(float howMuch, AudioClip scoreSound)
+	public void AddScore(float howMuch = 0, AudioClip scoreSound = null)
 	{
 		score += GetAdjustedScore(howMuch);
 		if (score < 0)
@@ -827,7 +827,7 @@ public class ElvoniaTools : MonoBehaviour
 		AddClock(0);
 	}
 	
-	public void AddClock(int howMuch)
+	public void AddClock(int howMuch = 0)
 	{
 		clock += howMuch;
 		if (clock <= 0)
@@ -855,7 +855,7 @@ public class ElvoniaTools : MonoBehaviour
 		}
 	}
 	
-	public void AddLives(int howMuch)
+	public void AddLives(int howMuch = 0)
 	{
 		lives += howMuch;
 		if (lives <= 0)
@@ -1087,7 +1087,7 @@ public class ElvoniaTools : MonoBehaviour
 		audioEffects.PlayOneShot(myClip);
 	}
 	
-	public void PlayMusic(AudioClip music)
+	public void PlayMusic(AudioClip music = null)
 	{
 		audioMusic.clip = music;
 		audioMusic.loop = true;
@@ -1131,7 +1131,7 @@ public class ElvoniaTools : MonoBehaviour
 		mainCamera.position = mainCameraOrigPos + new Vector3(Random.Range(-cameraShake, cameraShake), Random.Range(-cameraShake, cameraShake), Random.Range(-cameraShake, cameraShake));
 	}
 	
-	public void OrientationInit(bool portrait, bool landscape)
+	public void OrientationInit(bool portrait = false, bool landscape = false)
 	{
 	}
 	

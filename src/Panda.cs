@@ -35,6 +35,7 @@ public class Panda : MonoBehaviour
 		// Remembered so ResetGame can restore it and UpdateScrollSpeed never drops below it.
 		origScrollSpeed = scrollSpeed;
 		gameObject.BroadcastMessage("SetScrollSpeed", scrollSpeed, SendMessageOptions.DontRequireReceiver);
+		InvokeRepeating("UpdateScrollSpeed", 1f, 1f);
 
 		elvoniaTools.OrientationInit(true, false);
 }

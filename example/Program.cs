@@ -1,0 +1,109 @@
+// The start: does the Unity player's part and no more. It opens the scene named on the command line,
+// runs frames, passes typed input on to the game and prints the screen as text after each command.
+//   wait S        run S seconds
+//   click NAME    tap the button of that name on screen
+//   key NAME      press a key (a Unity KeyCode name) for one frame
+//   hold NAME S   hold a key, or Mouse0 for a touch, for S seconds
+//   quit
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		if (args.Length != 1 || Scenes.Get(args[0]) == null)
+		{
+			Console.Error.WriteLine("usage: dotnet run --project example -- <" + string.Join("|", Scenes.games) + ">");
+			return 2;
+		}
+		Host.scenes = Scenes.Get;
+		Host.Reset(Environment.GetEnvironmentVariable("GAME_DATA"));
+		Host.Load(args[0]);
+		Host.Frame();
+		Show();
+		string line;
+		while (!Host.quit && (line = Console.ReadLine()) != null)
+		{
+			string[] word = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (word.Length == 0) continue;
+			if (word[0] == "quit") break;
+			try
+			{
+				Command(word);
+			}
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+			{
+				Console.WriteLine("? " + line.Trim() + "  (wait S | click NAME | key NAME | hold NAME S | quit)");
+				continue;
+			}
+			Show();
+		}
+		return 0;
+	}
+
+	static void Command(string[] word)
+	{
+		switch (word[0])
+		{
+			case "wait":
+				Host.Run(float.Parse(word[1], CultureInfo.InvariantCulture));
+				break;
+			case "click":
+				eUIButton button = Buttons().FirstOrDefault(b => b.name == word[1]);
+				if (button == null)
+				{
+					Console.WriteLine("No button " + word[1] + " on screen");
+					return;
+				}
+				Input.Hold(KeyCode.Mouse0, true);
+				UICamera.Press(button.gameObject, true);
+				Host.Frame();
+				Input.Hold(KeyCode.Mouse0, false);
+				UICamera.Press(button.gameObject, false);
+				Host.Frame();
+				break;
+			case "key":
+				Hold(Enum.Parse<KeyCode>(word[1], true), Host.frameTime);
+				break;
+			case "hold":
+				Hold(Enum.Parse<KeyCode>(word[1], true), float.Parse(word[2], CultureInfo.InvariantCulture));
+				break;
+			default:
+				throw new FormatException();
+		}
+	}
+
+	static void Hold(KeyCode key, float seconds)
+	{
+		Input.Hold(key, true);
+		Host.Run(seconds);
+		Input.Hold(key, false);
+		Host.Frame();
+	}
+
+	/// <summary>Buttons that are shown: active and grown past their show delay.</summary>
+	static eUIButton[] Buttons()
+	{
+		return UnityEngine.Object.FindObjectsOfType<eUIButton>().Where(b => b.transform.localScale.x > 0.5f).ToArray();
+	}
+
+	static void Show()
+	{
+		ElvoniaTools tools = UnityEngine.Object.FindObjectOfType(typeof(ElvoniaTools)) as ElvoniaTools;
+		Menu menu = UnityEngine.Object.FindObjectOfType(typeof(Menu)) as Menu;
+		Console.WriteLine("== " + Time.realtimeSinceStartup.ToString("0.0", CultureInfo.InvariantCulture) + " s  scene " + Application.loadedLevelName
+			+ (tools ? "  state " + tools.state + "  score " + tools.score : "") + (Time.timeScale == 0 ? "  (paused)" : ""));
+		if (menu) Console.WriteLine("Menus:   " + string.Join(", ", menu.menus.Where(m => m && m.gameObject.activeSelf).Select(m => m.name)));
+		Console.WriteLine("Buttons: " + string.Join(", ", Buttons().Select(b => b.name)));
+		Console.WriteLine("Labels:  " + string.Join("  ", UnityEngine.Object.FindObjectsOfType<UILabel>().Select(l => l.name + " \"" + l.text.Replace("\n", " / ") + "\"")));
+		// Repeated lines are collapsed, as the Unity console does.
+		foreach (IGrouping<string, string> same in Host.printed.GroupBy(l => l))
+		{
+			(same.Key.StartsWith("Error: ") ? Console.Error : Console.Out).WriteLine("  " + same.Key + (same.Count() > 1 ? "  (x" + same.Count() + ")" : ""));
+		}
+		Host.printed.Clear();
+	}
+}
