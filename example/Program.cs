@@ -52,18 +52,7 @@ public static class Program
 				Host.Run(float.Parse(word[1], CultureInfo.InvariantCulture));
 				break;
 			case "click":
-				eUIButton button = Buttons().FirstOrDefault(b => b.name == word[1]);
-				if (button == null)
-				{
-					Console.WriteLine("No button " + word[1] + " on screen");
-					return;
-				}
-				Input.Hold(KeyCode.Mouse0, true);
-				UICamera.Press(button.gameObject, true);
-				Host.Frame();
-				Input.Hold(KeyCode.Mouse0, false);
-				UICamera.Press(button.gameObject, false);
-				Host.Frame();
+				if (!Click(word[1])) Console.WriteLine("No button " + word[1] + " on screen");
 				break;
 			case "key":
 				Hold(Enum.Parse<KeyCode>(word[1], true), Host.frameTime);
@@ -76,7 +65,21 @@ public static class Program
 		}
 	}
 
-	static void Hold(KeyCode key, float seconds)
+	/// <summary>A tap on a shown button: the touch goes down on it for a frame, then up.</summary>
+	public static bool Click(string name)
+	{
+		eUIButton button = Buttons().FirstOrDefault(b => b.name == name);
+		if (button == null) return false;
+		Input.Hold(KeyCode.Mouse0, true);
+		UICamera.Press(button.gameObject, true);
+		Host.Frame();
+		Input.Hold(KeyCode.Mouse0, false);
+		UICamera.Press(button.gameObject, false);
+		Host.Frame();
+		return true;
+	}
+
+	public static void Hold(KeyCode key, float seconds)
 	{
 		Input.Hold(key, true);
 		Host.Run(seconds);
@@ -85,18 +88,24 @@ public static class Program
 	}
 
 	/// <summary>Buttons that are shown: active and grown past their show delay.</summary>
-	static eUIButton[] Buttons()
+	public static eUIButton[] Buttons()
 	{
 		return UnityEngine.Object.FindObjectsOfType<eUIButton>().Where(b => b.transform.localScale.x > 0.5f).ToArray();
+	}
+
+	/// <summary>The menus on screen.</summary>
+	public static string[] Menus()
+	{
+		Menu menu = UnityEngine.Object.FindObjectOfType(typeof(Menu)) as Menu;
+		return menu ? menu.menus.Where(m => m && m.gameObject.activeSelf).Select(m => m.name).ToArray() : new string[0];
 	}
 
 	static void Show()
 	{
 		ElvoniaTools tools = UnityEngine.Object.FindObjectOfType(typeof(ElvoniaTools)) as ElvoniaTools;
-		Menu menu = UnityEngine.Object.FindObjectOfType(typeof(Menu)) as Menu;
 		Console.WriteLine("== " + Time.realtimeSinceStartup.ToString("0.0", CultureInfo.InvariantCulture) + " s  scene " + Application.loadedLevelName
 			+ (tools ? "  state " + tools.state + "  score " + tools.score : "") + (Time.timeScale == 0 ? "  (paused)" : ""));
-		if (menu) Console.WriteLine("Menus:   " + string.Join(", ", menu.menus.Where(m => m && m.gameObject.activeSelf).Select(m => m.name)));
+		Console.WriteLine("Menus:   " + string.Join(", ", Menus()));
 		Console.WriteLine("Buttons: " + string.Join(", ", Buttons().Select(b => b.name)));
 		Console.WriteLine("Labels:  " + string.Join("  ", UnityEngine.Object.FindObjectsOfType<UILabel>().Select(l => l.name + " \"" + l.text.Replace("\n", " / ") + "\"")));
 		// Repeated lines are collapsed, as the Unity console does.
