@@ -102,7 +102,11 @@ public static class Scenes
 	{
 		Camera(game == "Halloweeen" ? null : game);
 		GameObject control = Make("GameControl", null, 0, 0, typeof(UIRootAdjustment), typeof(Menu), typeof(ElvoniaTools).Assembly.GetType(game));
-		foreach (string spec in game == "Halloweeen" ? halloweeenMenus : menus) Menu(spec, control.transform);
+		foreach (string spec in game == "Halloweeen" ? halloweeenMenus : menus)
+		{
+			// SlideyFinger's promo can only be taken: it has no close.
+			Menu(game == "SlideyFinger" ? spec.Replace(" PromoClose", "") : spec, control.transform);
+		}
 		GameObject world = Make("World", control.transform);
 		world.tag = "Overlay";
 
@@ -180,7 +184,7 @@ public static class Scenes
 					buy.priceLabel = Make(part + "Price", button.transform, 0, 0, typeof(UILabel)).GetComponent<UILabel>();
 					buy.priceLabel.text = price.Split(' ')[1];
 				}
-				if (part == "Music") button.AddComponent<LabelData>().data = "MusicOn";
+				if (part == "Music") Make("MusicOn", button.transform, 0, 0, typeof(UISprite), typeof(LabelData)).GetComponent<LabelData>().data = "MusicOn";
 				if (part == "Apple") button.AddComponent<HidePlatform>().hideGoogle = true;
 			}
 		}
