@@ -123,10 +123,12 @@ public static class Scenes
 			return;
 		}
 
+		// Things pass at the player's height: on the ground, or where a resting finger holds it (mid-screen).
+		float lane = game == "SlideyFinger" ? 1 : -2;
 		GameObject ground = Box("Ground", world.transform, 0, -3, 60, 1, "Ground", false);
-		Box("ScoreA", world.transform, 4, -1.5f, 1, 4, "Score", true).AddComponent<Scroll2D>().wrapDistance = 20;
-		Box("ScoreB", world.transform, 14, -1.5f, 1, 4, "Score", true).AddComponent<Scroll2D>().wrapDistance = 20;
-		Box("Damage", world.transform, 30, -2, 1, 1, "Damage", false).AddComponent<Scroll2D>().wrapDistance = 40;
+		Box("ScoreA", world.transform, 4, lane + 0.5f, 1, 4, "Score", true).AddComponent<Scroll2D>().wrapDistance = 20;
+		Box("ScoreB", world.transform, 14, lane + 0.5f, 1, 4, "Score", true).AddComponent<Scroll2D>().wrapDistance = 20;
+		Box("Damage", world.transform, 30, lane, 1, 1, "Damage", false).AddComponent<Scroll2D>().wrapDistance = 40;
 
 		switch (game)
 		{
@@ -149,7 +151,7 @@ public static class Scenes
 				break;
 			case "SlideyFinger":
 				// The finger holds the player up, so it has no gravity; ZombiePlayer keeps its x.
-				Player(world.transform, -4, -2, typeof(ZombiePlayer), typeof(FollowFinger)).GetComponent<Rigidbody2D>().gravityScale = 0;
+				Player(world.transform, -4, -2, typeof(FollowFinger), typeof(ZombiePlayer)).GetComponent<Rigidbody2D>().gravityScale = 0;
 				break;
 			default:
 				Player(world.transform, -4, -2, typeof(ZombiePlayer), typeof(Jump2D)).GetComponent<Jump2D>().jumpForce = new Vector2(0, 5);

@@ -355,12 +355,11 @@ public class Jobs01To14 : Play
 		// SlideyFinger's promo has no close button, so the player takes the offer.
 		Open("SlideyFinger");
 		Host.errors.Clear();
-		// The finger holds the player where the obstacles pass: screen point (352, 144) is (-4, -2).
-		Input.mousePosition = new Vector3(352, 144, 0);
 		Tap("Start", 3f);
 		Tap("PromoGet");
 		Tap("Tap", 1f);
-		Assert.Equal(new Vector2(-4, -2), (Vector2)GameObject.Find("Player").transform.position);
+		// The resting finger, mid-screen, holds the player where the obstacles pass.
+		Assert.Equal(new Vector2(-4, 1), (Vector2)GameObject.Find("Player").transform.position);
 		Assert.Equal(new[] { "Game" }, Menus);
 		Assert.Equal(0, Tools.score);
 		Wait(1.5f);

@@ -83,7 +83,6 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public void SetTrigger(string name) { parameters[name] = true; }
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
 	}
 
 	/// <summary>

@@ -13,20 +13,19 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool fixedAngle;
 		public float gravityScale = 1f;
-		public float mass = 1f;
 		Vector2 force;
 		float torque;
 
 		public void AddForce(Vector2 add) { force += add; }
 		public void AddTorque(float add) { torque += add; }
 
-		/// <summary>Forces act over one step, as Unity's default force mode does.</summary>
+		/// <summary>Forces act over one step on a body of mass 1, as Unity's default force mode does.</summary>
 		internal void Integrate(float dt)
 		{
 			if (!isKinematic)
 			{
-				velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
-				angularVelocity += torque / mass * dt;
+				velocity += (Physics2D.gravity * gravityScale + force) * dt;
+				angularVelocity += torque * dt;
 				if (!fixedAngle) transform.Rotate(new Vector3(0, 0, angularVelocity * dt));
 			}
 			force = Vector2.zero;
@@ -76,7 +75,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
 		public float fraction;
 
 		public Transform transform { get { return collider ? collider.transform : null; } }
@@ -108,7 +106,7 @@ namespace UnityEngine
 			{
 				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				float t = Cross(c, start, end);
-				if (t >= 0 && t < best.fraction) best = new RaycastHit2D { collider = c, fraction = t, point = start + (end - start) * t };
+				if (t >= 0 && t < best.fraction) best = new RaycastHit2D { collider = c, fraction = t };
 			}
 			return best.collider ? best : new RaycastHit2D();
 		}

@@ -223,14 +223,12 @@ namespace UnityEngine
 	/// </summary>
 	public class WWW
 	{
-		public readonly string url;
 		public string text = string.Empty;
 		public string error;
 		public bool isDone;
 
 		public WWW(string url)
 		{
-			this.url = url;
 			try
 			{
 				Uri uri = new Uri(url);
@@ -257,8 +255,6 @@ namespace UnityEngine
 
 		public class LocalUser
 		{
-			public bool authenticated { get { return signedIn; } }
-
 			public void Authenticate(Action<bool> callback)
 			{
 				signedIn = true;
