@@ -193,6 +193,7 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Collider2D> colliders = Host.Live<Collider2D>().FindAll(c => c.enabled);
+			List<Tuple<Collider2D, Rigidbody2D>> solid = colliders.FindAll(c => !c.isTrigger).ConvertAll(c => Tuple.Create(c, c.attachedRigidbody));
 			foreach (Rigidbody2D body in Host.Live<Rigidbody2D>())
 			{
 				body.Integrate(dt);
@@ -202,12 +203,14 @@ namespace UnityEngine
 				for (int i = 0; i < pieces; i++)
 				{
 					body.transform.position += (Vector3)(move / pieces);
-					foreach (Collider2D own in colliders)
+					foreach (Tuple<Collider2D, Rigidbody2D> mine in solid)
 					{
-						if (own.isTrigger || own.attachedRigidbody != body) continue;
-						foreach (Collider2D other in colliders)
+						if (mine.Item2 != body) continue;
+						Collider2D own = mine.Item1;
+						foreach (Tuple<Collider2D, Rigidbody2D> theirs in solid)
 						{
-							if (other.isTrigger || other.attachedRigidbody == body) continue;
+							if (theirs.Item2 == body) continue;
+							Collider2D other = theirs.Item1;
 							float depth = Overlap(own, other, out Vector2 normal);
 							if (depth <= 0) continue;
 							body.transform.position += (Vector3)(normal * depth);
