@@ -571,7 +571,7 @@ public class Jobs01To14 : Play
 		Assert.NotNull(GameObject.Find("NewBest"));
 
 		// The program starts again on the same saved data; a worse run keeps the best.
-		Host.Reset(data);
+		Relaunch();
 		StartRun("Halloweeen");
 		EndRun("Halloweeen");
 		Wait(6f);

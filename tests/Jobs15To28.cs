@@ -18,10 +18,9 @@ public class Jobs15To28 : Play
 	}
 
 	/// <summary>Quits the program and starts it again on the same saved data, on that device.</summary>
-	void Relaunch(string device = "Generic Android Device")
+	void Relaunch(string device)
 	{
-		Host.Reset(data);
-		PromoControl.status = PromoControl.offer = PromoControl.yesString = PromoControl.offerURL = string.Empty;
+		Relaunch();
 		SystemInfo.deviceModel = device;
 	}
 

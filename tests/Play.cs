@@ -15,6 +15,12 @@ public abstract class Play
 	protected Play()
 	{
 		Host.scenes = Scenes.Get;
+		Relaunch();
+	}
+
+	/// <summary>Starts the program again on this test's saved data: a fresh engine and no promo fetched yet.</summary>
+	protected void Relaunch()
+	{
 		Host.Reset(data);
 		PromoControl.status = PromoControl.offer = PromoControl.yesString = PromoControl.offerURL = string.Empty;
 	}
