@@ -20,12 +20,10 @@ public class UIRoot : MonoBehaviour
 	public int manualHeight = 720;
 }
 
-/// <summary>Plays its factor toward 1 (forward) or 0 over duration seconds of real time.</summary>
+/// <summary>A tween: it keeps the way it plays; nothing is drawn here, so it keeps no progress.</summary>
 public class UITweener : MonoBehaviour
 {
 	public int tweenGroup;
-	public float duration = 1f;
-	public float factor;
 	public bool forward = true;
 
 	public void Play(bool forward)
@@ -34,9 +32,7 @@ public class UITweener : MonoBehaviour
 		enabled = true;
 	}
 
-	public void Reset() { factor = forward ? 0f : 1f; }
-
-	void Update() { factor = Mathf.Clamp01(factor + (forward ? 1f : -1f) * Host.frameTime / duration); }
+	public void Reset() { }
 }
 
 public static class UICamera

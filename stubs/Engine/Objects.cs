@@ -175,8 +175,6 @@ namespace UnityEngine
 			Host.Message(this, methodName, value, value != null, options, false);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options) { Host.Message(this, methodName, null, false, options, false); }
-
 		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			Host.Message(this, methodName, value, value != null, options, true);
@@ -250,7 +248,6 @@ namespace UnityEngine
 			Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Host.time + time, repeat = repeatRate });
 		}
 
-		public void CancelInvoke() { Host.invokes.ForEach(i => { if (i.owner == this) i.cancelled = true; }); }
 		public void CancelInvoke(string methodName) { Host.invokes.ForEach(i => { if (i.owner == this && i.method == methodName) i.cancelled = true; }); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }

@@ -36,9 +36,8 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
 
-		internal Vector2 center { get { return (Vector2)transform.position + offset; } }
+		internal Vector2 center { get { return transform.position; } }
 
 		public Rigidbody2D attachedRigidbody
 		{
@@ -67,7 +66,6 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public Collider2D collider;
-		public Rigidbody2D rigidbody;
 		public Transform transform { get { return collider.transform; } }
 		public GameObject gameObject { get { return collider.gameObject; } }
 	}
@@ -255,8 +253,8 @@ namespace UnityEngine
 				b.gameObject.SendMessage("OnTrigger" + phase + "2D", a, SendMessageOptions.DontRequireReceiver);
 				return;
 			}
-			a.gameObject.SendMessage("OnCollision" + phase + "2D", new Collision2D { collider = b, rigidbody = b.attachedRigidbody }, SendMessageOptions.DontRequireReceiver);
-			b.gameObject.SendMessage("OnCollision" + phase + "2D", new Collision2D { collider = a, rigidbody = a.attachedRigidbody }, SendMessageOptions.DontRequireReceiver);
+			a.gameObject.SendMessage("OnCollision" + phase + "2D", new Collision2D { collider = b }, SendMessageOptions.DontRequireReceiver);
+			b.gameObject.SendMessage("OnCollision" + phase + "2D", new Collision2D { collider = a }, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -265,13 +263,10 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
-		public bool useGravity = true;
-		public bool isKinematic;
 
 		internal void Step(float dt)
 		{
-			if (isKinematic) return;
-			if (useGravity) velocity += (Vector3)Physics2D.gravity * dt;
+			velocity += (Vector3)Physics2D.gravity * dt;
 			transform.position += velocity * dt;
 			transform.Rotate(angularVelocity * (dt * 180f / Mathf.PI));
 		}
