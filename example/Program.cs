@@ -1,7 +1,9 @@
-// The start: does the Unity player's part and no more. It opens the scene named on the command line,
-// runs frames, passes typed input on to the game and prints the screen as text after each command.
+// The start: does the Unity player's part and no more. It opens the splash scene of the game named on
+// the command line, runs frames, passes typed input on to the game and prints the screen as text after
+// each command. DEVICE_MODEL, if set, is the device it plays.
 //   wait S        run S seconds
 //   click NAME    tap the button of that name on screen
+//   click NAME KEY  the same, with the key held during the tap
 //   key NAME      press a key (a Unity KeyCode name) for one frame
 //   hold NAME S   hold a key, or Mouse0 for a touch, for S seconds
 //   quit
@@ -21,7 +23,8 @@ public static class Program
 		}
 		Host.scenes = Scenes.Get;
 		Host.Reset(Environment.GetEnvironmentVariable("GAME_DATA"));
-		Host.Load(args[0]);
+		SystemInfo.deviceModel = Environment.GetEnvironmentVariable("DEVICE_MODEL") ?? SystemInfo.deviceModel;
+		Host.Load(args[0] + "Splash");
 		Host.Frame();
 		Show();
 		string line;
@@ -36,7 +39,7 @@ public static class Program
 			}
 			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
 			{
-				Console.WriteLine("? " + line.Trim() + "  (wait S | click NAME | key NAME | hold NAME S | quit)");
+				Console.WriteLine("? " + line.Trim() + "  (wait S | click NAME [KEY] | key NAME | hold NAME S | quit)");
 				continue;
 			}
 			Show();
@@ -52,7 +55,10 @@ public static class Program
 				Host.Run(float.Parse(word[1], CultureInfo.InvariantCulture));
 				break;
 			case "click":
+				KeyCode? held = word.Length > 2 ? Enum.Parse<KeyCode>(word[2], true) : null;
+				if (held != null) Input.Hold(held.Value, true);
 				if (!Click(word[1])) Console.WriteLine("No button " + word[1] + " on screen");
+				if (held != null) Input.Hold(held.Value, false);
 				break;
 			case "key":
 				Hold(Enum.Parse<KeyCode>(word[1], true), Host.frameTime);

@@ -93,9 +93,9 @@ public class FlappyAlien : MonoBehaviour {
 	
 	private void GameOver()
 	{
-		// Only the first game-over during play is handled; later calls do nothing until the next
-		// start.
-		if(elvoniaTools.state != "playing") return;
+		// Handled when ElvoniaTools.GameOver() sends it: the state is already "gameOver", and it
+		// sends once per run, so the menu shows once.
+		if(elvoniaTools.state != "gameOver") return;
 		
 		elvoniaTools.state = "gameOver";
 		gameObject.BroadcastMessage("ShowMenu", "GameOver", SendMessageOptions.DontRequireReceiver);	

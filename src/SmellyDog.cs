@@ -75,8 +75,9 @@ public class SmellyDog : MonoBehaviour {
 	}
 	
 	void GameOver() {
-		// Only a running game can end, so repeated GameOver messages show the menu once.
-		if (elvoniaTools.state != "playing") return;
+		// ElvoniaTools.GameOver() sets the state to "gameOver" before it sends this, once per run,
+		// so the menu shows once.
+		if (elvoniaTools.state != "gameOver") return;
 		elvoniaTools.state = "gameOver";
 		gameObject.BroadcastMessage("ShowMenu", "GameOver", SendMessageOptions.DontRequireReceiver);
 	}

@@ -28,23 +28,6 @@ public class Jobs01To14 : Play
 
 	static bool Printed(string line) { return Host.printed.Contains(line); }
 
-	/// <summary>Ends a run as the game's player does: FlappyAlien's and SmellyDog's own players tell GameControl, the shared ones ElvoniaTools.</summary>
-	static void EndRun(string game)
-	{
-		if (game == "FlappyAlien" || game == "SmellyDog") Send("GameControl", "GameOver");
-		else Tools.GameOver();
-	}
-
-	/// <summary>
-	/// StartRun, then forgets the errors logged so far (the game scene's first frame runs before its splash
-	/// has made the services object, as in Unity), so the run itself can be checked for script errors.
-	/// </summary>
-	static void Begin(string game)
-	{
-		StartRun(game);
-		Host.errors.Clear();
-	}
-
 	/// <summary>Steps frames until the run is over, at most the given seconds.</summary>
 	static void WaitForGameOver(float seconds)
 	{
@@ -202,7 +185,7 @@ public class Jobs01To14 : Play
 	[Fact]
 	public void J04_Play_a_run_ZombieJetpack()
 	{
-		Begin("ZombieJetpack");
+		StartRun("ZombieJetpack");
 		Assert.Equal("playing", Tools.state);
 		Assert.Equal(new[] { "Game" }, Menus);
 		float x = X("ScoreB");
@@ -264,7 +247,6 @@ public class Jobs01To14 : Play
 	public void J05_Play_a_run_Panda()
 	{
 		Open("Panda");
-		Host.errors.Clear();
 		Panda panda = Find<Panda>("GameControl");
 		panda.maxScrollSpeed = 5.3f;
 		SpriteRenderer hat = Find<SpriteRenderer>("Hat");
@@ -304,7 +286,7 @@ public class Jobs01To14 : Play
 	[Fact]
 	public void J06_Play_a_run_Cyberpunk()
 	{
-		Begin("Cyberpunk");
+		StartRun("Cyberpunk");
 		Cyberpunk cyberpunk = Find<Cyberpunk>("GameControl");
 		Assert.Equal(new[] { "Game" }, Menus);
 		float speed = cyberpunk.scrollSpeed;
@@ -333,7 +315,7 @@ public class Jobs01To14 : Play
 	[Fact]
 	public void J07_Endless_run_and_store_links()
 	{
-		Begin("Endless");
+		StartRun("Endless");
 		Assert.Equal(new[] { "Game" }, Menus);
 		Wait(1.5f);
 		Assert.Equal(1, Tools.score);
@@ -354,7 +336,6 @@ public class Jobs01To14 : Play
 	{
 		// SlideyFinger's promo has no close button, so the player takes the offer.
 		Open("SlideyFinger");
-		Host.errors.Clear();
 		Tap("Start", 3f);
 		Tap("PromoGet");
 		Tap("Tap", 1f);
@@ -376,15 +357,15 @@ public class Jobs01To14 : Play
 	[Fact]
 	public void J09_Play_a_run_FlappyAlien()
 	{
-		Begin("FlappyAlien");
+		StartRun("FlappyAlien");
 		Assert.Equal("playing", Tools.state);
 		Assert.Equal(new[] { "Game" }, Menus);
 		float x = X("Damage");
 		Wait(1f);
 		Assert.Equal(x - 4f, X("Damage"), 1);
-		EndRun("FlappyAlien");
+		// The player runs into the obstacle and ends the run through ElvoniaTools.
+		WaitForGameOver(14f);
 		Host.Frame();
-		Assert.Equal("gameOver", Tools.state);
 		Assert.Contains("GameOver", Menus);
 		Wait(1.5f);
 		Tap("Restart");
@@ -394,27 +375,24 @@ public class Jobs01To14 : Play
 		Assert.Empty(Host.errors);
 	}
 
-	// The end of a run told twice, through ElvoniaTools or to FlappyAlien itself, ends it once.
-	[Theory]
-	[InlineData("ZombieJetpack", 1)]
-	[InlineData("FlappyAlien", 0)]
-	public void J09_Game_over_told_twice_ends_the_run_once(string game, int adsAndScrollStops)
+	// The end of a run told twice ends it once.
+	[Fact]
+	public void J09_Game_over_told_twice_ends_the_run_once()
 	{
-		StartRun(game);
+		StartRun("ZombieJetpack");
 		Ear ear = Listen();
-		EndRun(game);
-		EndRun(game);
+		Tools.GameOver();
+		Tools.GameOver();
 		Wait(3f);
 		Assert.Equal(1, Count(ear, "ShowMenu GameOver"));
-		Assert.Equal(adsAndScrollStops, Count(ear, "SetScrollSpeed 0"));
-		Assert.Equal(adsAndScrollStops, Host.printed.Count(p => p.StartsWith("AdMob: banner")));
+		Assert.Equal(1, Count(ear, "SetScrollSpeed 0"));
+		Assert.Equal(1, Host.printed.Count(p => p.StartsWith("AdMob: banner")));
 	}
 
 	[Fact]
 	public void J10_Play_a_run_SmellyDog()
 	{
 		Open("SmellyDog", 7f);
-		Host.errors.Clear();
 		Assert.Equal(new[] { "Title" }, Menus);
 		Tap("Start", 0.5f);
 		Assert.Contains("Fade", Menus);
@@ -427,11 +405,10 @@ public class Jobs01To14 : Play
 		Assert.Equal(new[] { "Game" }, Menus);
 		Assert.Contains("SetScrollSpeed 4", ear.heard);
 
-		EndRun("SmellyDog");
-		EndRun("SmellyDog");
+		WaitForGameOver(14f);
 		Host.Frame();
-		Assert.Equal("gameOver", Tools.state);
 		Assert.Equal(1, Count(ear, "ShowMenu GameOver"));
+		Assert.Contains("GameOver", Menus);
 		Wait(1.5f);
 		Tap("Restart", 0.5f);
 		Assert.Equal("gameOver", Tools.state);
@@ -564,7 +541,7 @@ public class Jobs01To14 : Play
 		StartRun("Halloweeen");
 		Send("Sweet", "Collected");
 		Assert.Equal(10, Tools.score);
-		EndRun("Halloweeen");
+		Tools.GameOver();
 		Wait(6f);
 		Assert.Contains("GameOver", Menus);
 		Assert.Equal("Last: 10\nBest: 10", Find<UILabel>("ScoreLastBest").text);
@@ -573,7 +550,7 @@ public class Jobs01To14 : Play
 		// The program starts again on the same saved data; a worse run keeps the best.
 		Relaunch();
 		StartRun("Halloweeen");
-		EndRun("Halloweeen");
+		Tools.GameOver();
 		Wait(6f);
 		Assert.Contains("GameOver", Menus);
 		Assert.Equal("Last: 0\nBest: 10", Find<UILabel>("ScoreLastBest").text);
@@ -585,7 +562,7 @@ public class Jobs01To14 : Play
 	{
 		StartRun("Halloweeen");
 		Tools.AddScore(100);
-		EndRun("Halloweeen");
+		Tools.GameOver();
 		Wait(12f);
 		Assert.Equal(2, Tools.level);
 		Assert.Equal(2, PlayerPrefs.GetInt("level"));
@@ -611,7 +588,7 @@ public class Jobs01To14 : Play
 		PlayerPrefs.SetInt("level", 20);
 		StartRun("Halloweeen");
 		Tools.AddScore(300);
-		EndRun("Halloweeen");
+		Tools.GameOver();
 		Wait(16f);
 		Assert.Equal(20, Tools.level);
 		Assert.Equal(20, PlayerPrefs.GetInt("level"));

@@ -27,10 +27,10 @@ public abstract class Play
 
 	protected static ElvoniaTools Tools { get { return UnityEngine.Object.FindObjectOfType(typeof(ElvoniaTools)) as ElvoniaTools; } }
 
-	/// <summary>Opens a game as the player does; after 6 s its title is up.</summary>
-	protected static ElvoniaTools Open(string scene, float seconds = 6f)
+	/// <summary>Opens a game as the start program does, through its splash; after 6 s its title is up.</summary>
+	protected static ElvoniaTools Open(string game, float seconds = 6f)
 	{
-		Host.Load(scene);
+		Host.Load(game + "Splash");
 		Host.Run(seconds);
 		return Tools;
 	}
