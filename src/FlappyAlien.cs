@@ -96,8 +96,6 @@ public class FlappyAlien : MonoBehaviour {
 		// Handled when ElvoniaTools.GameOver() sends it: the state is already "gameOver", and it
 		// sends once per run, so the menu shows once.
 		if(elvoniaTools.state != "gameOver") return;
-		
-		elvoniaTools.state = "gameOver";
 		gameObject.BroadcastMessage("ShowMenu", "GameOver", SendMessageOptions.DontRequireReceiver);	
 	}
 }

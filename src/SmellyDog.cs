@@ -78,7 +78,6 @@ public class SmellyDog : MonoBehaviour {
 		// ElvoniaTools.GameOver() sets the state to "gameOver" before it sends this, once per run,
 		// so the menu shows once.
 		if (elvoniaTools.state != "gameOver") return;
-		elvoniaTools.state = "gameOver";
 		gameObject.BroadcastMessage("ShowMenu", "GameOver", SendMessageOptions.DontRequireReceiver);
 	}
 }
