@@ -229,7 +229,7 @@ public class Cyberpunk : MonoBehaviour {
 		// Scrolling stops at once while the game-over menu waits two seconds, leaving time for the
 		// explosion.
 		Invoke("GameOverMenu", 2f);
-		gameObject.BroadcastMessage("SetScrollSpeed", 0, SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("SetScrollSpeed", 0f, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	private void GameOverMenu()

@@ -30,6 +30,7 @@ public class CyberpunkPlayer : MonoBehaviour {
 		if(animator)
 		{
 			playerGO = animator.gameObject;
+			startPos = playerGO.transform.localPosition;
 		}
 	}
 	
@@ -143,6 +144,7 @@ public class CyberpunkPlayer : MonoBehaviour {
 	{
 		lastTrigger = null;
 		myCollider.isTrigger = false;
+		if(playerGO) playerGO.transform.localPosition = startPos;
 	}
 	
 	private void GameOver()

@@ -1060,6 +1060,10 @@ public class ElvoniaTools : MonoBehaviour
 	
 	public void PromoGet()
 	{
+		if (!showLinks)
+		{
+			return;
+		}
 		Application.OpenURL(PromoControl.offerURL);
 	}
 	

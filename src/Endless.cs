@@ -134,6 +134,7 @@ public class Endless : MonoBehaviour {
 	private void ButtonReady()
 	{
 		buttonReady = true;
+		lastButton = string.Empty;
 	}
 	
 	private void ShowTitle()
@@ -183,7 +184,7 @@ public class Endless : MonoBehaviour {
 		
 		// Scrolling halts at once; the game-over menu follows after a two-second delay.
 		Invoke("GameOverMenu", 2f);
-		gameObject.BroadcastMessage("SetScrollSpeed", 0, SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("SetScrollSpeed", 0f, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	private void GameOverMenu()

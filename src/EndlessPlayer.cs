@@ -127,6 +127,7 @@ public class EndlessPlayer : MonoBehaviour {
 	private void ElvoniaReset()
 	{
 		lastTrigger = null;
+		transform.position = startPos;
 	}
 	
 	private void GameOver()

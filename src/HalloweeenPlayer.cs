@@ -149,8 +149,9 @@ public class HalloweeenPlayer : MonoBehaviour
 
 	void PlayerAttacked()
 	{
-		if (state != "blink")
-			elvoniaTools.AddLives(-1);
+		// While blinking a hit costs nothing, however long the contact lasts.
+		if (state == "blink") return;
+		elvoniaTools.AddLives(-1);
 		
 		elvoniaTools.multiplier = 0;
 		

@@ -105,8 +105,8 @@ public class Menu : MonoBehaviour {
         }
         else
         {
-            //wait for the active gameobject
-            while (tMenu.gameObject.activeSelf)
+            //wait for the active gameobject, unless it is the menu already shown
+            while (tMenu.gameObject.activeSelf && currentMenu != thisMenu)
             {
                 yield return null;
             }
@@ -184,8 +184,8 @@ public class Menu : MonoBehaviour {
         }
         else
         {
-            //wait for the active gameobject
-            while (tMenu.gameObject.activeSelf)
+            //wait for the active gameobject, unless it is the menu already shown
+            while (tMenu.gameObject.activeSelf && currentMenu != thisMenu)
             {
                 yield return null;
             }

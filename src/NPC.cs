@@ -55,6 +55,7 @@ public class NPC : MonoBehaviour {
 		// The absolute x scale is kept so facing can be flipped by sign without shrinking the
 		// sprite.
 		startScale = Mathf.Abs(playerGO.transform.localScale.x);
+		startRot = playerGO.transform.rotation;
 		
 		SpeedChange(speed);
 		startX = transform.position.x;

@@ -214,7 +214,7 @@ public class Panda : MonoBehaviour
 		lastButton = string.Empty;
 		Invoke("GameOverMenu", 2f);
 		// Scrolling stops at once, and the menu follows 2 seconds later.
-		gameObject.BroadcastMessage("SetScrollSpeed", 0, SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("SetScrollSpeed", 0f, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	void GameOverMenu ()

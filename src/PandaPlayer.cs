@@ -13,6 +13,7 @@ public class PandaPlayer : MonoBehaviour
 
 	private Vector3 startPos;
 	private Quaternion startRot;
+	private Vector3 spriteStartPos;
 
 	private Transform lastTrigger;
 	private ElvoniaTools elvoniaTools;
@@ -30,7 +31,10 @@ public class PandaPlayer : MonoBehaviour
 		myCollider = GetComponent<CircleCollider2D>();
 		animator = (Animator)GetComponentInChildren(typeof(Animator));
 		if (animator)
+		{
 			playerGO = animator.gameObject;
+			spriteStartPos = playerGO.transform.localPosition;
+		}
 
 		startPos = transform.position;
 	}
@@ -143,6 +147,7 @@ public class PandaPlayer : MonoBehaviour
 		lastTrigger = null;
 		// Undoes the trigger setting used on game over when there is no explosion.
 		myCollider.isTrigger = false;
+		if (playerGO) playerGO.transform.localPosition = spriteStartPos;
 	}
 	
 	void GameOver ()
@@ -152,7 +157,8 @@ public class PandaPlayer : MonoBehaviour
 			// Needs playerGO, which is only set when a child Animator exists.
 			Transform thisExplode = Instantiate(explodeObject, playerGO.transform.position, playerGO.transform.rotation) as Transform;
 			thisExplode.parent = transform;
-			// Moves the sprite far off screen to hide it, since it is not disabled.
+			// Moves the sprite far off screen to hide it, since it is not disabled; ElvoniaReset brings
+			// it back.
 			playerGO.transform.position = new Vector3(-100000f, 0f, 0f);
 		}
 		else myCollider.isTrigger = true;

@@ -10,6 +10,7 @@ public class Share : MonoBehaviour {
 		screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		screenTexture.Apply();
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Object.Destroy(screenTexture);
 		string destination = Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
 		File.WriteAllBytes(destination, dataToSave);
 		
@@ -23,7 +24,7 @@ public class Share : MonoBehaviour {
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), mainText);
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
-		intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+		intentObject.Call<AndroidJavaObject>("setType", "image/png");
 		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 		

@@ -37,8 +37,7 @@ public class SlideyFinger : MonoBehaviour {
 			return;
 		}
 
-		// The same button name is ignored until GameOver clears lastButton, so each name acts only
-		// once per round.
+		// The same button name is ignored until ButtonReady or GameOver clears lastButton.
 		if (lastButton == thisButton) return;
 		lastButton = thisButton;
 
@@ -138,6 +137,7 @@ public class SlideyFinger : MonoBehaviour {
 	void ButtonReady() {
 		CancelInvoke("ButtonReady");
 		buttonReady = true;
+		lastButton = string.Empty;
 	}
 	
 	void ShowTitle() {
@@ -183,7 +183,7 @@ public class SlideyFinger : MonoBehaviour {
 		
 		// The game-over menu waits 2 seconds, while scrolling stops immediately.
 		Invoke("GameOverMenu", 2.0f);
-		gameObject.BroadcastMessage("SetScrollSpeed", 0, SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("SetScrollSpeed", 0f, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	void GameOverMenu() {

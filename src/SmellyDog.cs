@@ -60,6 +60,7 @@ public class SmellyDog : MonoBehaviour {
 	}
 	
 	void ResetGame() {
+		CancelInvoke("ResetGame");
 		elvoniaTools.state = "title";
 		gameObject.BroadcastMessage("ElvoniaReset", SendMessageOptions.DontRequireReceiver);
 	}
@@ -68,8 +69,11 @@ public class SmellyDog : MonoBehaviour {
 		
 		// Guards against double starts; the state string is the only gate.
 		if (elvoniaTools.state == "playing") return;
+		// A reset that Restart left waiting runs now, before the run rather than during it.
+		if (IsInvoking("ResetGame")) ResetGame();
 		
-		elvoniaTools.state = "playing";
+		// The shared start also sets the score back to 0 for the new run.
+		elvoniaTools.StartGame();
 		gameObject.BroadcastMessage("ShowMenu", "Game", SendMessageOptions.DontRequireReceiver);
 		gameObject.BroadcastMessage("SetScrollSpeed", scrollSpeed, SendMessageOptions.DontRequireReceiver);
 	}

@@ -6,10 +6,11 @@ public class SoundAdjustVolume : MonoBehaviour {
 	private ElvoniaTools elvoniaTools;
 	
 	void Start () {
-		// OnEnable runs before Start, so the first enable finds no references and leaves the
-		// volume untouched.
+		// OnEnable runs before Start, so the first enable finds no references; the volume is set
+		// here instead.
 		elvoniaTools = FindObjectOfType(typeof(ElvoniaTools)) as ElvoniaTools;
 		myAudio = GetComponent<AudioSource>();
+		OnEnable();
 	}
 	
 	void OnEnable() {

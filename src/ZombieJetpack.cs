@@ -206,7 +206,7 @@ public class ZombieJetpack : MonoBehaviour {
 		elvoniaTools.ShakeCamera(1);
 		Invoke("GameOverMenu",2);
 		// Stops scrolling right away; the menu appears two seconds later, after the shake.
-		gameObject.BroadcastMessage("SetScrollSpeed", 0, SendMessageOptions.DontRequireReceiver);		
+		gameObject.BroadcastMessage("SetScrollSpeed", 0f, SendMessageOptions.DontRequireReceiver);		
 	}
 	
 	// Show the game over menu.

@@ -61,6 +61,9 @@ public class ZombieNPC : MonoBehaviour {
 	}
 	
 	void CheckForCollision () {
+		// Dead, don't turn.
+		if (state == "dead") return;
+		
 		// Ahead of the body by 0.75 units in the travel direction; the line reaches 1.5 units
 		// further and rises 0.2 more.
 		Vector3 lineStart = transform.position+new Vector3(Mathf.Sign(speed)*.75f,.2f,0);

@@ -210,9 +210,10 @@ public class eUIButton : MonoBehaviour {
 		
 		transform.localScale = new Vector3(currentScale + myDelta, currentScale - myDelta, currentScale);
 		
-		// For the selected button, state 1 triggers the action right away, in the same frame.
+		// For the selected button, a press (state 2) triggers the action right away, in the same
+		// frame. With touch the selection a tap makes (state 1) is the press.
 		if (UICamera.selectedObject == gameObject) {
-			if (state == 1) {
+			if (state == 2 || (state == 1 && eInput.controlType == "touch")) {
 				DoAction();
 			}
 			else {
@@ -255,8 +256,8 @@ public class eUIButton : MonoBehaviour {
 			}
 		}
 		else if (eInput.rightPadDown) {
-			// The confirm button puts the button into the pressed state, not the selected one, so
-			// the action does not fire from here.
+			// The confirm button puts the button into the pressed state, so the action fires on the
+			// next Update.
 			OnPress(true);
 			elvoniaTools.ButtonTimer(0.5f);
 		}

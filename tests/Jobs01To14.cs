@@ -161,7 +161,7 @@ public class Jobs01To14 : Play
 		Assert.Equal("playing", Tools.state);
 	}
 
-	// With keys, Right on the selected button moves the selection to its right neighbour, which then acts.
+	// With keys, Right on the selected button moves the selection to its right neighbour; confirm presses it.
 	[Fact]
 	public void J03_Keys_move_the_selection()
 	{
@@ -178,6 +178,11 @@ public class Jobs01To14 : Play
 		Wait(0.5f);
 		Assert.Empty(ear.heard);
 		Key(KeyCode.RightArrow);
+		Host.Frame();
+		Assert.Equal(start.selectOnRight.gameObject, UICamera.selectedObject);
+		Assert.Empty(ear.heard);
+		Wait(0.5f);
+		Key(KeyCode.Space);
 		Host.Frame();
 		Assert.Equal(new[] { "ButtonClicked MoreGames" }, ear.heard.Where(h => h.StartsWith("ButtonClicked")));
 	}
@@ -254,6 +259,7 @@ public class Jobs01To14 : Play
 		Tap("Start", 3f);
 		Tap("PromoClose");
 		Tap("Tap", 0.1f);
+		Find<PandaPlayer>("Player").explodeObject = Host.Prefab("Boom").transform;
 		// Standing on the platform scores once.
 		Assert.Equal(1, Tools.score);
 		Assert.True(GameObject.Find("Activated") && !GameObject.Find("Idle"));
@@ -271,6 +277,7 @@ public class Jobs01To14 : Play
 		Assert.Equal(new[] { "Start" }, Menus);
 		Assert.Equal("title", Tools.state);
 		Assert.Equal(5f, panda.scrollSpeed);
+		Assert.Equal(X("Player"), X("Sprite"));
 		// A hat drawn from the list (the seeded draw is not the witch's); the saved hat stays.
 		Assert.Contains(hat.sprite, Find<Hats>("Player").hats);
 		Assert.NotEqual("hats_witch", hat.sprite.name);
@@ -287,6 +294,7 @@ public class Jobs01To14 : Play
 	public void J06_Play_a_run_Cyberpunk()
 	{
 		StartRun("Cyberpunk");
+		Find<CyberpunkPlayer>("Player").explodeObject = Host.Prefab("Boom").transform;
 		Cyberpunk cyberpunk = Find<Cyberpunk>("GameControl");
 		Assert.Equal(new[] { "Game" }, Menus);
 		float speed = cyberpunk.scrollSpeed;
@@ -305,6 +313,8 @@ public class Jobs01To14 : Play
 		Assert.Equal(new[] { "Start" }, Menus);
 		Assert.Equal(5f, cyberpunk.scrollSpeed);
 		Assert.Equal(30f, X("Damage"), 3);
+		// The exploded sprite is back on the player.
+		Assert.Equal(X("Player"), X("Sprite"));
 
 		Tools.multiGame = true;
 		Tap("MoreGames");
@@ -320,7 +330,10 @@ public class Jobs01To14 : Play
 		Wait(1.5f);
 		Assert.Equal(1, Tools.score);
 		WaitForGameOver(8f);
+		// Scrolling halts at game over.
+		float x = X("ScoreA");
 		Wait(3.5f);
+		Assert.Equal(x, X("ScoreA"));
 		Assert.Equal(new[] { "GameOver" }, Menus);
 		Tap("Google");
 		Tap("Amazon");
@@ -345,6 +358,14 @@ public class Jobs01To14 : Play
 		Assert.Equal(0, Tools.score);
 		Wait(1.5f);
 		Assert.Equal(1, Tools.score);
+		// Paused twice, the Resume button resumes both times.
+		for (int i = 0; i < 2; i++)
+		{
+			Key(KeyCode.Escape);
+			Wait(1.5f);
+			Tap("Resume");
+			Assert.Equal("playing", Tools.state);
+		}
 		WaitForGameOver(8f);
 		Wait(3.5f);
 		Assert.Equal(new[] { "GameOver" }, Menus);
@@ -417,6 +438,18 @@ public class Jobs01To14 : Play
 		Assert.Equal(30f, X("Damage"), 3);
 		Wait(1f);
 		Assert.Equal(new[] { "Start" }, Menus);
+
+		// A pad press a moment after Restart starts the next run from 0; the waiting reset comes first.
+		Wait(1f);
+		Tap("Tap", 1f);
+		WaitForGameOver(14f);
+		Wait(1.5f);
+		Host.Build(() => new GameObject("Pad").AddComponent<CheckForPress>());
+		Tap("Restart", 0.5f);
+		Key(KeyCode.RightArrow);
+		Assert.Equal(0, Tools.score);
+		Wait(1f);
+		Assert.Equal("playing", Tools.state);
 		Assert.Empty(Host.errors);
 	}
 

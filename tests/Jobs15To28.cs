@@ -654,7 +654,12 @@ public class Jobs15To28 : Play
 	{
 		StartRun("Halloweeen");
 		Transform effect = Host.Prefab("Poof").transform;
-		NPC ghost = Enemy<NPC>("Ghost", 18, n => { n.range = 2; n.hitsToDie = 2; n.dieObject = effect; });
+		NPC ghost = Enemy<NPC>("Ghost", 18, n =>
+		{
+			n.range = 2; n.hitsToDie = 2; n.dieObject = effect;
+			n.transform.parent = GameObject.Find("Level").transform;
+			n.GetComponentInChildren<Animator>().transform.rotation = Quaternion.Euler(0, 0, 10);
+		});
 		Host.Build(() => Child("Wall", null, -11, -1).AddComponent<BoxCollider2D>().size = new Vector2(1, 4));
 		ZombieNPC zombie = Enemy<ZombieNPC>("Zombie", -8, z => { z.speed = -2; z.explodeObject = effect; });
 
@@ -684,6 +689,9 @@ public class Jobs15To28 : Play
 		Send("Door", "Collected");
 		Assert.Equal("levelWon", Tools.state);
 		WaitFor(() => ghost.transform.position.y < -4f, 10f);
+		// A reset stands the ghost's sprite as the level placed it.
+		Tools.ResetGame();
+		Assert.Equal(10f, ghost.GetComponentInChildren<Animator>().transform.rotation.eulerAngles.z, 3);
 	}
 
 	[Fact]
@@ -697,6 +705,16 @@ public class Jobs15To28 : Play
 		Send("Sweet", "Collected");
 		Assert.Equal(20, Tools.score);
 		Assert.Equal(1, Tools.currency);
+
+		// Running into a spike, with no lives at level 1, costs 10 once while the player blinks.
+		Host.Build(() =>
+		{
+			GameObject spike = Child("Spike", null, 1.5f, -2);
+			spike.AddComponent<BoxCollider2D>().size = new Vector2(1, 4);
+			spike.tag = "Damage";
+		});
+		Program.Hold(KeyCode.RightArrow, 0.5f);
+		Assert.Equal(10, Tools.score);
 	}
 
 	[Fact]

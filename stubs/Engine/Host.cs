@@ -342,7 +342,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// SendMessage and BroadcastMessage: every script method of that name, public or private, with no
-		/// parameter or one that takes the value (an int widens to float), on active objects only.
+		/// parameter or one that takes the value as it is (an int is no float), on active objects only.
 		/// </summary>
 		internal static void Message(GameObject go, string method, object value, bool hasValue, SendMessageOptions options, bool broadcast)
 		{
@@ -392,13 +392,7 @@ namespace UnityEngine
 		{
 			converted = value;
 			if (value == null) return !to.IsValueType;
-			if (to.IsInstanceOfType(value)) return true;
-			if (to == typeof(float) && (value is int || value is double))
-			{
-				converted = System.Convert.ToSingle(value);
-				return true;
-			}
-			return false;
+			return to.IsInstanceOfType(value);
 		}
 
 		/// <summary>Calls a script method by name; an exception is logged and the game goes on, as in Unity.</summary>

@@ -248,6 +248,7 @@ namespace UnityEngine
 			Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Host.time + time, repeat = repeatRate });
 		}
 
+		public bool IsInvoking(string methodName) { return Host.invokes.Exists(i => i.owner == this && i.method == methodName && !i.cancelled); }
 		public void CancelInvoke(string methodName) { Host.invokes.ForEach(i => { if (i.owner == this && i.method == methodName) i.cancelled = true; }); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
