@@ -382,17 +382,15 @@ namespace UnityEngine
 			{
 				foreach (MethodInfo m in found)
 				{
-					if (m.GetParameters().Length == 1 && Convert(value, m.GetParameters()[0].ParameterType, out _)) return m;
+					if (m.GetParameters().Length == 1 && Takes(m.GetParameters()[0].ParameterType, value)) return m;
 				}
 			}
 			return found.FirstOrDefault(m => m.GetParameters().Length == 0);
 		}
 
-		static bool Convert(object value, Type to, out object converted)
+		static bool Takes(Type parameter, object value)
 		{
-			converted = value;
-			if (value == null) return !to.IsValueType;
-			return to.IsInstanceOfType(value);
+			return value == null ? !parameter.IsValueType : parameter.IsInstanceOfType(value);
 		}
 
 		/// <summary>Calls a script method by name; an exception is logged and the game goes on, as in Unity.</summary>
@@ -400,12 +398,7 @@ namespace UnityEngine
 		{
 			MethodInfo m = Find(mb.GetType(), method, value, hasValue);
 			if (m == null) return null;
-			object[] args = new object[0];
-			if (m.GetParameters().Length == 1)
-			{
-				Convert(value, m.GetParameters()[0].ParameterType, out object converted);
-				args = new[] { converted };
-			}
+			object[] args = m.GetParameters().Length == 1 ? new[] { value } : new object[0];
 			try
 			{
 				return m.Invoke(mb, args);
